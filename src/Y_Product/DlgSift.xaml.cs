@@ -46,7 +46,7 @@ namespace Y_Product
             grdSift.DataContext = Sifter;
 
             // Turnover types /////////////////////////////////////////////////////////////////////
-            foreach (var root in m_database.GetRootDirectories())
+            foreach (TypeDirectory root in m_database.GetRootDirectories())
             {
                 // Only root directories are built now; deeper levels are built on first expansion
                 // in trvTurnoverTypes_Expanded.

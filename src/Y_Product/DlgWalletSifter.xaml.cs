@@ -13,6 +13,16 @@ namespace Y_Product
     /// </summary>
     public class Sifter : INotifyPropertyChanged
     {
+        /// <summary>
+        /// The codes of TypeSelection.
+        /// </summary>
+        public enum TypeSelect : byte
+        {
+            NoType = 0,
+            Grade = 1,
+            SomeType = 2
+        }
+
         public Sifter(DateTime? dateFrom)
         {
             // A null start falls back to a fixed default date; the value is kept so Reset can

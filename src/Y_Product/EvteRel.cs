@@ -28,6 +28,11 @@ namespace Y_Product
         IBindingList m_allTurnoverTypes;
         IBindingList m_allAccounts;
 
+        /// <summary>
+        /// The DBVersion of a ledger that has the current tables and fixed data.
+        /// </summary>
+        public const int CurrentDBVersion = 2;
+
         private EvteRel() { }
 
         public static EvteRel GetSingleton()
@@ -61,6 +66,10 @@ namespace Y_Product
             try
             {
                 m_objectContext = new Y_Entities(ecsb.ToString());
+                if (!m_objectContext.DatabaseExists())
+                {
+                    CreateLedger();
+                }
 
                 // GetList runs the query, so a wrong password surfaces here rather than when the
                 // context is built. Types are ordered by grade, then by kind.
@@ -86,6 +95,38 @@ namespace Y_Product
             }
 
             return false;
+        }
+
+        /// <summary>
+        /// Creates the missing ledger file from the model, under the password of the connection,
+        /// with the setting rows that AppSettings reads, the grades and a cash account.
+        /// </summary>
+        private void CreateLedger()
+        {
+            m_objectContext.CreateDatabase();
+
+            IntegerField version = IntegerField.CreateIntegerField((byte)GeneralSetting.DBSetting);
+            version.field = CurrentDBVersion;
+            m_objectContext.AddToIntegerFields(version);
+            m_objectContext.AddToDateTimeFields(DateTimeField.CreateDateTimeField((byte)GeneralSetting.DBSetting));
+            m_objectContext.AddToStringFields(StringField.CreateStringField((byte)GeneralSetting.DBSetting));
+            m_objectContext.AddToBooleanFields(BooleanField.CreateBooleanField((byte)GeneralSetting.DBSetting));
+            m_objectContext.AddToBooleanFields(BooleanField.CreateBooleanField((byte)ConsumptionLineSetting.IsRemind));
+            m_objectContext.AddToBooleanFields(BooleanField.CreateBooleanField((byte)ConsumptionLineSetting.IsAlert));
+            m_objectContext.AddToBooleanFields(BooleanField.CreateBooleanField((byte)GeneralSetting.IsLoadOnLogon));
+            m_objectContext.AddToMoneyFields(MoneyField.CreateMoneyField((byte)ConsumptionLineSetting.Remind));
+            m_objectContext.AddToMoneyFields(MoneyField.CreateMoneyField((byte)ConsumptionLineSetting.Alert));
+
+            // IDs 1 to 4 are spending and 5 to 8 income; the first of each is grade 0, the
+            // account transfers.
+            string[] titles = { "户头转出", "一级支出", "二级支出", "三级支出", "户头转入", "一级收入", "二级收入", "三级收入" };
+            for (int i = 0; i != titles.Length; i++)
+            {
+                m_objectContext.AddToGrades(Grade.CreateGrade(i + 1, titles[i], i >= 4, (byte)(i % 4)));
+            }
+
+            m_objectContext.AddToAccounts(Account.CreateAccount(0, "现金", 0, (byte)AccountType.Cash, true));
+            m_objectContext.SaveChanges();
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using Microsoft.VisualBasic;
+using ObveLin;
 
 
 namespace Y_Product

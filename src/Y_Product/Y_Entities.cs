@@ -3,6 +3,17 @@ using System.Data.Objects.DataClasses;
 using System.Data.EntityClient;
 using System.Xml.Serialization;
 
+[assembly: EdmSchemaAttribute()]
+#region EDM Relationship Metadata
+
+[assembly: EdmRelationshipAttribute("Y_Model", "Reference_Account_Turnover", "Account", System.Data.Metadata.Edm.RelationshipMultiplicity.One, typeof(Y_Product.Account), "Turnover", System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(Y_Product.Turnover), true)]
+[assembly: EdmRelationshipAttribute("Y_Model", "Reference_Grade_TurnoverType", "Grade", System.Data.Metadata.Edm.RelationshipMultiplicity.One, typeof(Y_Product.Grade), "TurnoverType", System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(Y_Product.TurnoverType), true)]
+[assembly: EdmRelationshipAttribute("Y_Model", "Reference_TurnoverType_Turnover", "TurnoverType", System.Data.Metadata.Edm.RelationshipMultiplicity.One, typeof(Y_Product.TurnoverType), "Turnover", System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(Y_Product.Turnover), true)]
+[assembly: EdmRelationshipAttribute("Y_Model", "Reference_TypeDirectory_TurnoverType", "TypeDirectory", System.Data.Metadata.Edm.RelationshipMultiplicity.One, typeof(Y_Product.TypeDirectory), "TurnoverType", System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(Y_Product.TurnoverType), true)]
+[assembly: EdmRelationshipAttribute("Y_Model", "Reference_Self", "TypeDirectory", System.Data.Metadata.Edm.RelationshipMultiplicity.ZeroOrOne, typeof(Y_Product.TypeDirectory), "TypeDirectory1", System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(Y_Product.TypeDirectory), true)]
+
+#endregion
+
 namespace Y_Product
 {
     #region Contexts
