@@ -166,7 +166,7 @@ namespace ObveLin
 
                 // This overwrites the ledger file that Connect opens, so the loaded file must be
                 // unlocked with its own password.
-                var dest = System.Deployment.Application.ApplicationDeployment.CurrentDeployment.DataDirectory + "\\我的流水账.sdf";
+                var dest = EvteRel.DataDirectory + "\\我的流水账.sdf";
 
                 try
                 {

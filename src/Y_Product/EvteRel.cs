@@ -170,8 +170,8 @@ namespace Y_Product
 
         /// <summary>
         /// An explicit path copies and reports success or failure. An empty path falls back to the
-        /// saved BackupPath, with no messages, and only if that folder exists. CurrentDeployment is
-        /// read, so this needs a ClickOnce-deployed run.
+        /// saved BackupPath, with no messages, and only if that folder exists. The ledger copied is
+        /// the one in DataDirectory, which Connect opens.
         /// </summary>
         public void SaveAndBackup(string backupPath = "")
         {
@@ -180,7 +180,7 @@ namespace Y_Product
             // copy would keep the old values.
             settings.Finalized();
             SaveChanges();
-            string sourceDB = ApplicationDeployment.CurrentDeployment.DataDirectory
+            string sourceDB = DataDirectory
                 + "\\" + "我的流水账.sdf";
 
             if (backupPath != "")
@@ -210,6 +210,19 @@ namespace Y_Product
         #region 属性
 
         public Y_Entities ObjectContext { get { return m_objectContext; } }
+
+        /// <summary>
+        /// The folder that |DataDirectory| names in Connect: the ClickOnce data folder when the
+        /// program was installed so, else the program's folder.
+        /// </summary>
+        public static string DataDirectory
+        {
+            get
+            {
+                string folder = AppDomain.CurrentDomain.GetData("DataDirectory") as string;
+                return string.IsNullOrEmpty(folder) ? AppDomain.CurrentDomain.BaseDirectory : folder;
+            }
+        }
 
         public IBindingList AllTurnoverTypes { get { return m_allTurnoverTypes; } }
 

@@ -102,7 +102,7 @@ namespace Y_Product
 
         private void cmdOK_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
         {
-            TreeView trvConstituent = uctTurnoverTypes.Content as TreeView;
+            TreeView trvConstituent = uctTurnoverTypes.trvTurnoverTypes;
             // CanExecute has already ensured a tree item holding a TurnoverType is selected.
             Turnover.TurnoverType = (trvConstituent.SelectedItem as TreeViewItem).DataContext as TurnoverType;
             Turnover.Account = cboAccount.SelectedItem as Account;
@@ -112,7 +112,7 @@ namespace Y_Product
 
         private void cmdOK_CanExecute(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e)
         {
-            TreeView trvConstituent = uctTurnoverTypes.Content as TreeView;
+            TreeView trvConstituent = uctTurnoverTypes.trvTurnoverTypes;
 
             TreeViewItem selectedItem = trvConstituent.SelectedItem as TreeViewItem;
             // Leaving CanExecute at its default false keeps OK disabled until a category is
