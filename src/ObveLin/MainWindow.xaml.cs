@@ -154,10 +154,10 @@ namespace ObveLin
                 return;
             }
 
-            m_database.ObjectContext.AddToAccounts(m_newAccount);
-            m_database.SaveChanges();
-            // The cached list is the one the new-entry dialog offers.
+            // Adding to the cached list, the one the new-entry dialog offers, adds the account to
+            // the context as well.
             m_database.AllAccounts.Add(m_newAccount);
+            m_database.SaveChanges();
             NewAccountForm();
         }
 
