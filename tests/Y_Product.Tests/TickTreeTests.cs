@@ -22,26 +22,29 @@ public class TickTreeTests
         m_sub.TurnoverTypes.Add(m_type13);
     }
 
-    /// <summary>
-    /// As DlgSift does: the check box sets the directory's IsChecked, then its handler ticks the
-    /// model below and hands the directory to the Sifter.
-    /// </summary>
     [Fact]
     public void TickingADirectoryInTheSiftDialogSiftsEveryTypeBelowIt()
     {
         var sifter = new Sifter(null);
 
-        m_root.IsChecked = true;
-        m_root.CheckTypeDirectory(true);
-        sifter.CheckTypeDirectory(true, m_root);
+        TickInTheSiftDialog(sifter, true);
         Assert.Equal(new[] { 11, 12, 13 }, sifter.TurnoverTypeIDs.OrderBy(id => id));
         Assert.True(m_sub.IsChecked == true && m_type13.IsChecked == true);
 
-        m_root.IsChecked = false;
-        m_root.CheckTypeDirectory(false);
-        sifter.CheckTypeDirectory(false, m_root);
+        TickInTheSiftDialog(sifter, false);
         Assert.Empty(sifter.TurnoverTypeIDs);
         Assert.True(m_sub.IsChecked == false && m_type11.IsChecked == false && m_type13.IsChecked == false);
+    }
+
+    /// <summary>
+    /// As DlgSift does: the check box sets the root's IsChecked, then its handler ticks the model
+    /// below and hands the directory to the Sifter.
+    /// </summary>
+    private void TickInTheSiftDialog(Sifter sifter, bool isChecked)
+    {
+        m_root.IsChecked = isChecked;
+        m_root.CheckTypeDirectory(isChecked);
+        sifter.CheckTypeDirectory(isChecked, m_root);
     }
 
     [Fact]
