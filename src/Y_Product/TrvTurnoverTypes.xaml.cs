@@ -194,6 +194,10 @@ namespace Y_Product
             // parentID is read before deletion because the deleted object cannot be relied on
             // afterwards to tell whether the item sat at the tree root.
             int? parentID = curTD.parentID;
+            // The store does not cascade a directory to its subdirectories, so the whole subtree is
+            // loaded (lazily, level by level) for the model's cascade to delete every subdirectory.
+            void LoadSubtree(TypeDirectory td) { foreach (TypeDirectory child in td.Children) LoadSubtree(child); }
+            LoadSubtree(curTD);
             m_database.ObjectContext.TypeDirectories.DeleteObject(curTD);
             m_database.SaveChanges();
             if (parentID == null)
