@@ -156,7 +156,8 @@ namespace Y_Product
             newDir.parentID = curTD.ID;
             curTD.Children.Add(newDir);
             m_database.SaveChanges();
-            if (selectedTvi.IsExpanded)
+            // A folder that still holds the "*" placeholder loads the new one on its first expand.
+            if (!selectedTvi.Items.Contains("*"))
             {
                 selectedTvi.Items.Add(NewTypeDirectoryItem(newDir));
             }
@@ -354,9 +355,9 @@ namespace Y_Product
 				}
 				sourceTd.Parent = desTd;
 				m_database.SaveChanges();
-				// A collapsed or never-expanded target gets no item now; it will load the moved
-				// node from the database on expand.
-				if (tvi.IsExpanded)
+				// A never-expanded target gets no item now; it will load the moved node from the
+				// database on expand.
+				if (!tvi.Items.Contains("*"))
 				{
 					tvi.Items.Add(NewTypeDirectoryItem(sourceTd));
 				}
@@ -374,7 +375,7 @@ namespace Y_Product
 					tt.dirID = desTd.ID;
 					m_database.SaveChanges();
 					(this.m_sourceItem.Parent as TreeViewItem).Items.Remove(this.m_sourceItem);
-					if (tvi.IsExpanded)
+					if (!tvi.Items.Contains("*"))
 					{
 						tvi.Items.Add(NewTurnoverTypeItem(tt));
 					}
