@@ -33,8 +33,7 @@ namespace Y_Product
         public bool? IsChecked
         {
             get { return _isChecked; }
-            // The setter always updates the parent directory, so a type must be attached to one
-            // before it is ticked.
+            // The setter also updates the parent directory, when the type is attached to one.
             set { SetIsChecked(value, true); }
         }
 
@@ -52,7 +51,7 @@ namespace Y_Product
 
             // Runs before the notification so the directory shows its new combined state by the
             // time this one reports.
-            if (updateParent)
+            if (updateParent && this.TypeDirectory != null)
                 this.TypeDirectory.VerifyCheckedState();
             this.OnPropertyChanged("IsChecked");
         }

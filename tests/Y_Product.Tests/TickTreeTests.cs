@@ -76,4 +76,12 @@ public class TickTreeTests
         Assert.Null(m_root.IsChecked);
         Assert.False(m_type11.IsChecked);
     }
+
+    [Fact]
+    public void ATypeInNoDirectoryIsTickedAlone()
+    {
+        TurnoverType loose = TurnoverType.CreateTurnoverType(14, "d", 1, 0);
+        loose.IsChecked = true;
+        Assert.True(loose.IsChecked);
+    }
 }
