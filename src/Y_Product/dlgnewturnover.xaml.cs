@@ -84,7 +84,7 @@ namespace Y_Product
             // listed account matches, nothing is selected and OK stays disabled.
             for (int i = 0; i != this.cboAccount.Items.Count; i++)
             {
-                if ((this.cboAccount.Items[i] as Account).ID == cashAccount.ID)
+                if ((this.cboAccount.Items[i] as Account).ID == cashAccount?.ID)
                 {
                     this.cboAccount.SelectedIndex = i;
                     break;
@@ -102,6 +102,9 @@ namespace Y_Product
 
         private void cmdOK_Executed(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
         {
+            // Enter runs OK without leaving the amount box, so its LostFocus binding is written here.
+            if (txtSumOfMoney.IsKeyboardFocused)
+                txtSumOfMoney.GetBindingExpression(TextBox.TextProperty).UpdateSource();
             TreeView trvConstituent = uctTurnoverTypes.trvTurnoverTypes;
             // CanExecute has already ensured a tree item holding a TurnoverType is selected.
             Turnover.TurnoverType = (trvConstituent.SelectedItem as TreeViewItem).DataContext as TurnoverType;
@@ -138,7 +141,7 @@ namespace Y_Product
         private void TryCheckBalance()
         {
             //余额不足，等待确认
-            if (!m_isInput_Output && Turnover.sumOfMoney > (cboAccount.SelectedItem as Account).balance)
+            if (!m_isInput_Output && Turnover.sumOfMoney > (cboAccount.SelectedItem as Account)?.balance)
             {
                 // This only warns; an expense larger than the balance can still be saved.
                 MessageBox.Show("注意：账户余额不足！", "支出", MessageBoxButton.OK, MessageBoxImage.Exclamation);
