@@ -278,8 +278,8 @@ namespace Y_Product
             Y_Tools.GetWeekDate(today, FirstDayOfWeek ? DayOfWeek.Sunday : DayOfWeek.Monday,
                 out  weekMonday, out weekSunday);
 
-            // An empty week makes the store sum null, which surfaces as InvalidOperationException.
-            // The total then keeps its previous value, which is 0 on first load.
+            // An empty week makes the store sum null, which surfaces as InvalidOperationException;
+            // the total is then 0.
             try
             {
                 // Counts only spending (direction false) in the consumption grade category.
@@ -291,6 +291,7 @@ namespace Y_Product
             }
             catch (InvalidOperationException)
             {
+                m_weekConsumption = 0;
             }
         }
 

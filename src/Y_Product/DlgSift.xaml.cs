@@ -193,7 +193,7 @@ namespace Y_Product
         private void btnReset_Click(object sender, RoutedEventArgs e)
         {
             Sifter.Reset(true);
-            bgSift.ValidateWithoutUpdate();
+            m_hasError = !bgSift.ValidateWithoutUpdate();
         }
 
         //---------------------------------------------------------------------------------------------------

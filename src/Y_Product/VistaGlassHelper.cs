@@ -33,6 +33,7 @@ namespace Y_Product
 			Graphics g = Graphics.FromHwnd(windowHandle);
 			float dpix = g.DpiX;
 			float dpiy = g.DpiY;
+			g.Dispose();
 
 			Margins m = new Margins();
 			// Values are in 96-DPI units and scaled to device pixels; at 144 DPI a 10 margin
