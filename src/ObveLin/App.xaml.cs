@@ -60,8 +60,8 @@ namespace ObveLin {
                         var info = System.Windows.Application.GetResourceStream(uri);
                         // Encoding.Default is the system ANSI code page, so the text file must be
                         // saved in that encoding.
-                        StreamReader sr = new StreamReader(info.Stream, System.Text.Encoding.Default);
-                        _EULA = sr.ReadToEnd();
+                        using (StreamReader sr = new StreamReader(info.Stream, System.Text.Encoding.Default))
+                            _EULA = sr.ReadToEnd();
                         
                     }
                     catch (Exception exp)
