@@ -37,7 +37,7 @@ namespace ObveLin
             {
                 using (var engine = new System.Data.SqlServerCe.SqlCeEngine(connectionString))
                 {
-                    var db = EvteRel.GetSingleton();
+                    var db = DataManager.GetSingleton();
                     // The ledger is saved and backed up before Compact rewrites the file under the
                     // new password.
                     db.SaveAndBackup("");

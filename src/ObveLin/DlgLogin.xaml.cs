@@ -68,7 +68,7 @@ namespace ObveLin
             // older plain-text entries still log in.
             string password = UnprotectPassword(storedPassword);
             if (!string.IsNullOrEmpty(password)
-                && EvteRel.GetSingleton().Connect(password))
+                && DataManager.GetSingleton().Connect(password))
             {
                 // The unprotected value equals the stored one only when the entry was still plain
                 // text, so it is rewritten in protected form once it has proved correct.
@@ -96,7 +96,7 @@ namespace ObveLin
                 return;
             }
 
-            if (EvteRel.GetSingleton().Connect(pwbPassword.Password))
+            if (DataManager.GetSingleton().Connect(pwbPassword.Password))
             {
                 // 保存选项
                 if (ckbRemember.IsChecked == true && pwbPassword.Password != "")
@@ -166,7 +166,7 @@ namespace ObveLin
 
                 // This overwrites the ledger file that Connect opens, so the loaded file must be
                 // unlocked with its own password.
-                var dest = EvteRel.DataDirectory + "\\我的流水账.sdf";
+                var dest = DataManager.DataDirectory + "\\我的流水账.sdf";
 
                 try
                 {

@@ -14,7 +14,7 @@ namespace ObveLin
     /// </summary>
     public partial class MainWindow : Window
     {
-        private EvteRel m_database;
+        private DataManager m_database;
         private AppSettings m_settings;
         private DateTime m_day;
         private Sifter m_sifter;
@@ -33,7 +33,7 @@ namespace ObveLin
         {
             InitializeComponent();
 
-            m_database = EvteRel.GetSingleton();
+            m_database = DataManager.GetSingleton();
         }
 
         #region 事件处理函数
@@ -43,10 +43,10 @@ namespace ObveLin
             m_settings = AppSettings.GetSingleton();
             m_settings.Initialize();
             // An older ledger gets the current tables and fixed data once.
-            if ((m_settings.DBVersion ?? 0) < EvteRel.CurrentDBVersion && m_database.UpdateDBMetadata())
+            if ((m_settings.DBVersion ?? 0) < DataManager.CurrentDBVersion && m_database.UpdateDBMetadata())
             {
                 m_database.UpdateDBFixeddata();
-                m_settings.DBVersion = EvteRel.CurrentDBVersion;
+                m_settings.DBVersion = DataManager.CurrentDBVersion;
             }
 
             m_sifter = new Sifter(m_settings.DefaultStartDate);

@@ -24,7 +24,7 @@ namespace Y_Product
         /// </summary>
         private AppSettings()
         {
-            m_objectContext = EvteRel.GetSingleton().ObjectContext;
+            m_objectContext = DataManager.GetSingleton().ObjectContext;
         }
 
         public static AppSettings GetSingleton()

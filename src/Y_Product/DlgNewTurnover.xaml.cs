@@ -12,7 +12,7 @@ namespace Y_Product
     /// </summary>
     public partial class DlgNewTurnover : Window
     {
-        private EvteRel m_database;
+        private DataManager m_database;
         private Turnover m_turnover = new Turnover();
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace Y_Product
         {
             InitializeComponent();
 
-            m_database = EvteRel.GetSingleton();
+            m_database = DataManager.GetSingleton();
 
             // Set before the window loads so the date picker shows today once the grid's
             // DataContext is assigned.

@@ -29,7 +29,7 @@ namespace Y_Product
             // The singleton is kept for Window_Loaded, which reads accounts, grades and root
             // directories from it.
             InitializeComponent();
-            m_database = EvteRel.GetSingleton();
+            m_database = DataManager.GetSingleton();
         }
 
         /////////////////////////////////////////////// Winow Loaded ////////////////////////////////////////////////////
@@ -329,7 +329,7 @@ namespace Y_Product
         }
         #endregion
 
-        private EvteRel m_database = null;
+        private DataManager m_database = null;
         private bool m_hasError;
     }
 }

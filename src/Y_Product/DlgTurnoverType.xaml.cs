@@ -28,7 +28,7 @@ namespace Y_Product
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             this.Title = m_isNew ? "添加流水类型" : "修改流水类型";
-            cboGrade.ItemsSource = EvteRel.GetSingleton().GetGrades(m_direction);
+            cboGrade.ItemsSource = DataManager.GetSingleton().GetGrades(m_direction);
 
             if (!m_isNew)
             {

@@ -41,7 +41,7 @@ namespace Y_Product
 
         public Survey(bool direction)
         {
-            m_objectContext = EvteRel.GetSingleton().ObjectContext;
+            m_objectContext = DataManager.GetSingleton().ObjectContext;
             this.m_direction = direction;
             // The query is composed once here but reads DateFrom and DateTo when it runs, so each
             // ToList sees the current range without rebuilding it. Grade 0 records are left out of
@@ -138,7 +138,7 @@ namespace Y_Product
             if (this.DateFrom == DateTime.MinValue || this.DateTo == DateTime.MinValue)
                 return;
             if (saveDB)
-                EvteRel.GetSingleton().SaveChanges();
+                DataManager.GetSingleton().SaveChanges();
             this.CalculateSurvey2();
         }
         

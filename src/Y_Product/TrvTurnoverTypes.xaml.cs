@@ -34,7 +34,7 @@ namespace Y_Product
         /// folders.
         /// </summary>
         public bool m_direction; // 进账/出账=true/false
-        private EvteRel m_database;
+        private DataManager m_database;
         private TreeViewItem m_sourceItem = null; // 待移动项
         private BitmapImage m_openFolder = new BitmapImage(new Uri("Icons/OpenFolder.png", UriKind.Relative));
         private BitmapImage m_closedFolder = new BitmapImage(new Uri("Icons/ClosedFolder.png", UriKind.Relative));
@@ -42,7 +42,7 @@ namespace Y_Product
         public TrvTurnoverTypes()
         {
             InitializeComponent();
-            m_database = EvteRel.GetSingleton();
+            m_database = DataManager.GetSingleton();
         }
 
         #region - 构造TreeViewItem的方法 -

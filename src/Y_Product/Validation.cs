@@ -36,7 +36,7 @@ namespace Y_Product {
             }
             // Queries every account on each validation. string.Equals compares ordinally and
             // case-sensitively, without trimming.
-            foreach ( Account account in EvteRel.GetSingleton().ObjectContext.Accounts ) {
+            foreach ( Account account in DataManager.GetSingleton().ObjectContext.Accounts ) {
                 if ( string.Equals(account.name, Account_name) ) {
                     return new ValidationResult(false, "不能使用重名账户");
                 }

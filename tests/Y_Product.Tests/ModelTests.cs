@@ -8,7 +8,7 @@ using Xunit;
 using Y_Product;
 
 /// <summary>
-/// The model that EvteRel.Connect reads from res://*/Y_Model.*. Mono's Entity Framework lacks the
+/// The model that DataManager.Connect reads from res://*/Y_Model.*. Mono's Entity Framework lacks the
 /// schemas that validate CSDL, SSDL and MSL, so the files are read as XML and held against the
 /// entity classes as EF itself sees them.
 /// </summary>

@@ -5,7 +5,7 @@ using Y_Product;
 public class SummarizerTests
 {
     /// <summary>
-    /// As the main window's step button does after EvteRel.Statistics has set the index to -1.
+    /// As the main window's step button does after DataManager.Statistics has set the index to -1.
     /// </summary>
     [Fact]
     public void SteppingThroughTheLargestEntriesWrapsToTheFirst()

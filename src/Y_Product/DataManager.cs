@@ -16,13 +16,13 @@ namespace Y_Product
     /// 数据管理类
     /// 集中管理本程序所用到的数据集合
     /// </summary>
-    class EvteRel
+    class DataManager
     {
         /// <summary>
         /// Created eagerly but holds no context until Connect succeeds, so every member that
         /// touches m_objectContext needs a successful Connect first.
         /// </summary>
-        static readonly EvteRel m_singleton = new EvteRel();
+        static readonly DataManager m_singleton = new DataManager();
 
         Y_Entities m_objectContext;
         IBindingList m_allTurnoverTypes;
@@ -33,9 +33,9 @@ namespace Y_Product
         /// </summary>
         public const int CurrentDBVersion = 2;
 
-        private EvteRel() { }
+        private DataManager() { }
 
-        public static EvteRel GetSingleton()
+        public static DataManager GetSingleton()
         {
             return m_singleton;
         }
