@@ -145,7 +145,7 @@ namespace ObveLin
             }
         }
 
-        private void txbIxnoLio_MouseUp(object sender, MouseButtonEventArgs e)
+        private void txbHomepage_MouseUp(object sender, MouseButtonEventArgs e)
         {
             System.Diagnostics.Process.Start("http://www.vendor.example");
         }
