@@ -32,7 +32,7 @@ namespace ObveLin
             // The passwords are placed into connection strings as they are, which is why
             // CheckPassword rejects ' and ;: a ; would start a new keyword.
             var connectionString = string.Format("Data Source=|DataDirectory|\\{0};Password={1};",
-                "我的流水账.sdf", pwbOrgPwd.Password);
+                App.RAWDB, pwbOrgPwd.Password);
             try
             {
                 using (var engine = new System.Data.SqlServerCe.SqlCeEngine(connectionString))

@@ -154,7 +154,7 @@ namespace ObveLin
         {
             var ofd = new System.Windows.Forms.OpenFileDialog();
             ofd.Title = "载入流水账";
-            ofd.Filter = string.Format("流水账(*{0})|*{0}", ".ydf");
+            ofd.Filter = string.Format("流水账(*{0})|*{0}", App.POSTFIX);
             if (ofd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 var rs = MessageBox.Show("即将覆盖当前流水账，确定继续？",
@@ -166,7 +166,7 @@ namespace ObveLin
 
                 // This overwrites the ledger file that Connect opens, so the loaded file must be
                 // unlocked with its own password.
-                var dest = DataManager.DataDirectory + "\\我的流水账.sdf";
+                var dest = DataManager.DataDirectory + "\\" + App.RAWDB;
 
                 try
                 {
