@@ -32,7 +32,7 @@ namespace Y_Product
             m_database = DataManager.GetSingleton();
         }
 
-        /////////////////////////////////////////////// Winow Loaded ////////////////////////////////////////////////////
+        /////////////////////////////////////////////// Window Loaded ////////////////////////////////////////////////////
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
@@ -162,7 +162,7 @@ namespace Y_Product
             }
         }
 
-        #region 1
+        #region Account and buttons
         private void ckbAllAccounts_Checked(object sender, RoutedEventArgs e)
         {
             // The checkbox is declared before cboAccount, so if this fires while
@@ -221,26 +221,26 @@ namespace Y_Product
 
             // True means the active choice has nothing picked; it is negated below. Any
             // TypeSelection other than 0 to 2 keeps OK disabled.
-            bool canExecute = true;
+            bool nothingPicked = true;
 
             switch (Sifter.TypeSelection)
             {
-                case 0: // ↑↓
-                    canExecute = (ckbOutput.IsChecked == false && ckbInput.IsChecked == false);
+                case (byte)Sifter.TypeSelect.NoType: // ↑↓
+                    nothingPicked = (ckbOutput.IsChecked == false && ckbInput.IsChecked == false);
                     break;
 
-                case 1: // 等级
-                    canExecute = (cboGrade.SelectedIndex == -1);
+                case (byte)Sifter.TypeSelect.Grade: // 等级
+                    nothingPicked = (cboGrade.SelectedIndex == -1);
                     break;
 
-                case 2: // 账目种类
-                    canExecute = (Sifter.TurnoverTypeIDs.Count == 0);
+                case (byte)Sifter.TypeSelect.SomeType: // 账目种类
+                    nothingPicked = (Sifter.TurnoverTypeIDs.Count == 0);
                     break;
             }
 
             // OK is enabled only when validation passed and the active choice has at least one
             // pick.
-            e.CanExecute = (!m_hasError && !canExecute);
+            e.CanExecute = (!m_hasError && !nothingPicked);
         }
 
         //-------------------------------------------------------------------------------------------
@@ -274,7 +274,7 @@ namespace Y_Product
 
         //-------------------------------------------------------------------------------------------
 
-        private void TurnoverType_PropertyChanged(object sender, RoutedEventArgs e)
+        private void TypeSelection_Click(object sender, RoutedEventArgs e)
         {
             // Tags "0", "1" and "2" map to TypeSelection; Parse throws if a Tag is not a byte
             // value.

@@ -136,7 +136,7 @@ namespace Y_Product
             MoneyHigh = c_defaultHightMoney;
 
             Account = null;
-            TypeSelection = 0;
+            TypeSelection = (byte)TypeSelect.NoType;
 
             IsOutput = true;
             IsInput = true;
