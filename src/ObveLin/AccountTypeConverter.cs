@@ -45,17 +45,17 @@ namespace ObveLin
                 && values[2] is byte
                 && values[3] is string)
             {
-                int TTID = (int)values[0];
-                bool CES = (bool)values[1];
-                byte AT = (byte)values[2];
-                string TTTitle = (string)values[3];
+                int id = (int)values[0];
+                bool direction = (bool)values[1];
+                byte grade = (byte)values[2];
+                string kind = (string)values[3];
 
-                // Example: ID 12, account type 3 and title "Food" give "[3]12.Food".
-                string title = string.Format("[{1}]{0}.{2}", TTID, AT, TTTitle);
+                // Example: ID 12, grade 3 and kind "Food" give "[3]12.Food".
+                string title = string.Format("[{1}]{0}.{2}", id, grade, kind);
                 System.Windows.Controls.TextBlock tb = new System.Windows.Controls.TextBlock();
                 tb.Text = title;
-                // CES true gives green text and false gives red text.
-                tb.Foreground = new System.Windows.Media.SolidColorBrush(CES ? System.Windows.Media.Colors.Green : System.Windows.Media.Colors.Red);
+                // Income (direction true) gives green text and spending gives red text.
+                tb.Foreground = new System.Windows.Media.SolidColorBrush(direction ? System.Windows.Media.Colors.Green : System.Windows.Media.Colors.Red);
                 tb.Margin = new Thickness(1.0);
                 if (Big_SmallSize == false)
                 {

@@ -18,19 +18,14 @@ namespace ObveLin
         {
             // The value must be a boxed double; any other type throws InvalidCastException.
             double percent = (double)value;
-            double angle1 = (percent * ((Math.PI) * 2));
-            double Y1 = c_radius * Math.Sin(angle1);
-            double y1 = c_radius + Y1;
-            double angle = percent * ((Math.PI) * 2);
-            double X = c_radius * Math.Cos(angle);
-            double x = c_radius - X;
-            // The sine term becomes X and the cosine term becomes Y, so 0 maps to (80, 0), the top
-            // of the circle. Example: 0.25 gives angle pi/2, so X = 80 + 80 = 160 and Y = 80 - 0 =
+            double angle = percent * (Math.PI * 2);
+            // The sine term gives X and the cosine term gives Y, so 0 maps to (80, 0), the top of
+            // the circle. Example: 0.25 gives angle pi/2, so X = 80 + 80 = 160 and Y = 80 - 0 =
             // 80, the right edge.
-            double x1 = Math.Round(y1, 2);
-            double y = Math.Round(x, 2);
+            double x = Math.Round(c_radius + c_radius * Math.Sin(angle), 2);
+            double y = Math.Round(c_radius - c_radius * Math.Cos(angle), 2);
 
-            return new Point(x1, y);
+            return new Point(x, y);
         }
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
@@ -47,18 +42,13 @@ namespace ObveLin
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             double percent = (double)value;
-            double angle1 = (percent * ((Math.PI) * 2));
-            double Y1 = c_radius * Math.Sin(angle1);
+            double angle = percent * (Math.PI * 2);
             // Same layout as Point1Converter, but the sine term is subtracted, so the point moves
             // anticlockwise. Example: 0.25 gives (0, 80), the left edge.
-            double y1 = c_radius - Y1;
-            double angle = (percent) * ((Math.PI) * 2);
-            double X = c_radius * Math.Cos(angle);
-            double x = c_radius - X;
-            double x1 = Math.Round(y1, 2);
-            double y = Math.Round(x, 2);
+            double x = Math.Round(c_radius - c_radius * Math.Sin(angle), 2);
+            double y = Math.Round(c_radius - c_radius * Math.Cos(angle), 2);
 
-            return new Point(x1, y);
+            return new Point(x, y);
         }
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {

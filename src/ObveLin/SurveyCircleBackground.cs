@@ -11,40 +11,40 @@ namespace ObveLin
     {
         public object Convert(System.Object[] values, System.Type targetType, object parameter, CultureInfo culture)
         {
-            double income;
+            double part1;
             // Each value goes through ToString, so a null value throws rather than returning null.
-            if (double.TryParse(values[0].ToString(), out income) == false)
+            if (double.TryParse(values[0].ToString(), out part1) == false)
             {
                 return null;
             }
-            double expens;
-            if (double.TryParse(values[1].ToString(), out expens) == false)
+            double part2;
+            if (double.TryParse(values[1].ToString(), out part2) == false)
             {
                 return null;
             }
-            double sum;
-            if (double.TryParse(values[2].ToString(), out sum) == false)
+            double part3;
+            if (double.TryParse(values[2].ToString(), out part3) == false)
             {
                 return null;
             }
-            bool pound;
-            // The converter parameter must be the text "True" or "False", or bool.Parse throws.
-            pound = bool.Parse(parameter.ToString());
+            // The converter parameter must be the text "True" (income) or "False" (spending), or
+            // bool.Parse throws.
+            bool isInput = bool.Parse(parameter.ToString());
 
             Color color;
-            // Checks run in order: an income of exactly 1 takes priority, then a sum of exactly 1,
-            // then any non-zero expense. Everything else is white.
-            if (income == 1)
+            // Checks run in order: a first share of exactly 1 takes priority, then a third share of
+            // exactly 1, then any non-zero second share. Everything else is white.
+            if (part1 == 1)
             {
-                color = pound ? Colors.LightGreen : Colors.LightCoral;
+                color = isInput ? Colors.LightGreen : Colors.LightCoral;
             }
-            else if (sum == 1)
+            else if (part3 == 1)
             {
-                color = pound ? Colors.DarkGreen : Colors.DarkRed;
+                color = isInput ? Colors.DarkGreen : Colors.DarkRed;
             }
-            else if (expens != 0)
+            else if (part2 != 0)
             {
-                color = pound ? Colors.Green : Colors.Red;
+                color = isInput ? Colors.Green : Colors.Red;
             }
             else
             {
