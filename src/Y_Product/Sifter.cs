@@ -119,7 +119,7 @@ namespace Y_Product
         {
             // False only for the default range. Low 0 and High 9999 gives false; Low 0 and High
             // 500 gives true.
-            get { return !(MoneyLow == 0 && MoneyHigh == c_defaultHightMoney); }
+            get { return !(MoneyLow == 0 && MoneyHigh == c_defaultHighMoney); }
         }
 
         // 选择从日期 //-------------------------------------------------------------------------
@@ -133,7 +133,7 @@ namespace Y_Product
             }
 
             MoneyLow = 0;
-            MoneyHigh = c_defaultHightMoney;
+            MoneyHigh = c_defaultHighMoney;
 
             Account = null;
             TypeSelection = (byte)TypeSelect.NoType;
@@ -174,7 +174,7 @@ namespace Y_Product
 
         #region Members
         private readonly DateTime m_dateFrom;
-        private static readonly decimal c_defaultHightMoney = 9999;
+        private static readonly decimal c_defaultHighMoney = 9999;
 
         // INotifyPropertyChanged ////////////////////////////////////////////////////
         public event PropertyChangedEventHandler PropertyChanged;

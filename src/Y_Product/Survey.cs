@@ -1,5 +1,3 @@
-#define SQLite
-
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -75,7 +73,7 @@ namespace Y_Product
         /// <summary>
         /// 优化代码，实现单次遍历查询数据
         /// </summary>
-        private void CalculateSurvey2()
+        private void CalculateSurvey()
         {
             List<Turnover> turnOvers = m_query.ToList();
             decimal sum1, sum2, sum3;
@@ -139,7 +137,7 @@ namespace Y_Product
                 return;
             if (saveDB)
                 DataManager.GetSingleton().SaveChanges();
-            this.CalculateSurvey2();
+            this.CalculateSurvey();
         }
         
         #region properties

@@ -301,15 +301,15 @@ CREATE TABLE [TypeDirectory] (
         public static bool IsTheDayThisWeek(this DateTime vDate)
         {
             //定义比较的两个日期字段。
-            DateTime vTBDate, vDate1, vTB1, vEDate1;
+            DateTime vWeekStart, vWeekEnd, vDayWeekStart, vDayWeekEnd;
             //首先获得当前周日期
             Y_Tools.GetWeekDate(DateTime.Today,
-                (AppSettings.GetSingleton().FirstDayOfWeek) ?DayOfWeek.Sunday: DayOfWeek.Monday, out vDate1, out vEDate1); //当前样本时间
+                (AppSettings.GetSingleton().FirstDayOfWeek) ?DayOfWeek.Sunday: DayOfWeek.Monday, out vWeekStart, out vWeekEnd); //当前样本时间
             // Two dates are in the same week when both week start and week end agree for the
             // configured first day.
             Y_Tools.GetWeekDate(vDate,
-                (AppSettings.GetSingleton().FirstDayOfWeek) ? DayOfWeek.Sunday : DayOfWeek.Monday, out vTB1, out vTBDate);//被判定的时间
-            return vDate1 == vTB1 && vTBDate == vEDate1;
+                (AppSettings.GetSingleton().FirstDayOfWeek) ? DayOfWeek.Sunday : DayOfWeek.Monday, out vDayWeekStart, out vDayWeekEnd);//被判定的时间
+            return vWeekStart == vDayWeekStart && vDayWeekEnd == vWeekEnd;
         }
     }
 }

@@ -27,17 +27,17 @@ namespace Y_Product {
     }
     public class AccountNameRule : ValidationRule {
         public override ValidationResult Validate(object value, CultureInfo cultureInfo) {
-            string Account_name = (string)value;
-            if ( string.IsNullOrEmpty(Account_name) ) {
+            string accountName = (string)value;
+            if ( string.IsNullOrEmpty(accountName) ) {
                 return new ValidationResult(false, "名称不能为空");
             }
-            if ( Account_name.Length > 20 ) {
+            if ( accountName.Length > 20 ) {
                 return new ValidationResult(false, "名称长度不能超过20个字符");
             }
             // Queries every account on each validation. string.Equals compares ordinally and
             // case-sensitively, without trimming.
             foreach ( Account account in DataManager.GetSingleton().ObjectContext.Accounts ) {
-                if ( string.Equals(account.name, Account_name) ) {
+                if ( string.Equals(account.name, accountName) ) {
                     return new ValidationResult(false, "不能使用重名账户");
                 }
             }
