@@ -137,8 +137,8 @@ namespace Y_Product
         {
             try
             {
-                string esqlCommand = "ALTER TABLE Turnover ALTER COLUMN [remark] nvarchar(50)";
-                this.m_objectContext.ExecuteStoreCommand(esqlCommand);
+                string sqlCommand = "ALTER TABLE Turnover ALTER COLUMN [remark] nvarchar(50)";
+                this.m_objectContext.ExecuteStoreCommand(sqlCommand);
 
                 return true;
             }
@@ -180,8 +180,7 @@ namespace Y_Product
             // copy would keep the old values.
             settings.Finalized();
             SaveChanges();
-            string sourceDB = DataDirectory
-                + "\\" + "我的流水账.sdf";
+            string sourceDB = DataDirectory + "\\我的流水账.sdf";
 
             if (backupPath != "")
             {
@@ -381,9 +380,6 @@ namespace Y_Product
                                       where to.remark.Contains(sifter.Remark)
                                       select to;
                 }
-
-                siftedTurnovers = from to in siftedTurnovers
-                                  select to;
             }
 
             // ID breaks ties between entries on the same date, so the order stays the same from

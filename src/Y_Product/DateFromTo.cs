@@ -1,5 +1,3 @@
-#define SQLite
-
 using System;
 using System.ComponentModel;
 using System.Linq;
@@ -33,10 +31,8 @@ namespace Y_Product
 				throw new ArgumentNullException("Output Survey or input Survey cannnot be null!");
 			m_outputSurvey = output;
             m_inputSurvey = input;
-            DateTime from = dateFrom.HasValue ? dateFrom.Value : new DateTime(2015, 1, 1);
-            DateTime to = DateTime.Today;
-			this.DateFrom = from;
-			this.DateTo   = to;						
+			this.DateFrom = dateFrom.HasValue ? dateFrom.Value : new DateTime(2015, 1, 1);
+			this.DateTo   = DateTime.Today;
 		}
 
         public DateTime DateFrom
